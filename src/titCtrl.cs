@@ -1,0 +1,138 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class titCtrl : MonoBehaviour
+{
+    public GUIText txtStart;
+
+    public GUIText txtQuit;
+
+    public GUIText txtAlbum;
+
+    public GUITexture cur;
+
+    public int menuIndex;
+
+    public int stickMoved;
+
+    public int accelLocked;
+
+    public int menuDone;
+
+    public virtual void Start()
+    {
+        // Item 0 is Start, 1 Album, 2 Quit.
+        menuIndex = 0;
+        // Both start locked, so a stick or Accel held on entry does nothing until it is let go.
+        stickMoved = 1;
+        accelLocked = 1;
+        GameMain.IsAllUnlocked = 0;
+        menuDone = 0;
+    }
+
+    public virtual void Update()
+    {
+        if (menuDone != 0)
+        {
+            return;
+        }
+        if (GameMain.isLoaded == 1)
+        {
+            // Only checked on the first update after loading; isLoaded then moves to 2 so it never
+            // runs again.
+            if (!(Mathf.Abs(Input.GetAxisRaw("Vertical2")) <= 0.8f) && !(Mathf.Abs(Input.GetAxisRaw("Horizontal2")) <= 0.8f))
+            {
+                GameMain.UseSecondJoystick = 0;
+            }
+            GameMain.isLoaded = 2;
+        }
+        float sn;
+        sn = GameMain.axisY();
+        // Dead zone: the stick must come back inside 0.5 before it can move the cursor again,
+        // giving one step per push.
+        if (!(Mathf.Abs(sn) >= 0.5f))
+        {
+            stickMoved = 0;
+        }
+        if (!Input.GetButton("Accel"))
+        {
+            accelLocked = 0;
+        }
+        if (!(sn <= 0.5f) && menuIndex > 0 && stickMoved == 0)
+        {
+            stickMoved = 1;
+            menuIndex--;
+            // Index 1 is skipped both ways, so the cursor jumps between 0 and 2 and Album cannot
+            // be reached with the stick.
+            if (menuIndex == 1)
+            {
+                menuIndex = 0;
+            }
+        }
+        if (!(sn >= -0.5f) && menuIndex < 2 && stickMoved == 0)
+        {
+            stickMoved = 1;
+            menuIndex++;
+            if (menuIndex == 1)
+            {
+                menuIndex = 2;
+            }
+        }
+        int expandedO0;
+        expandedO0 = menuIndex;
+        if (expandedO0 == 0)
+        {
+            cur.transform.position = txtStart.transform.position;
+        }
+        else
+        {
+            if (expandedO0 == 1)
+            {
+                cur.transform.position = txtAlbum.transform.position;
+            }
+            else
+            {
+                if (expandedO0 == 2)
+                {
+                    cur.transform.position = txtQuit.transform.position;
+                }
+            }
+        }
+        // Once a choice is made, menuDone stops every later update so it cannot fire twice while
+        // the level loads.
+        if (Input.GetButtonDown("Accel") && accelLocked == 0)
+        {
+            ok();
+            int expandedO1;
+            expandedO1 = menuIndex;
+            if (expandedO1 == 0)
+            {
+                Application.LoadLevel("selp");
+            }
+            else
+            {
+                if (expandedO1 == 1)
+                {
+                    GameMain.alev = 0;
+                    Application.LoadLevel("alb");
+                }
+                else
+                {
+                    if (expandedO1 == 2)
+                    {
+                        // Needs a GameMain on this same object; the config is saved before
+                        // quitting.
+                        GetComponent<GameMain>().saveConf();
+                        Application.Quit();
+                    }
+                }
+            }
+        }
+    }
+
+    public virtual void ok()
+    {
+        menuDone = 1;
+    }
+}
