@@ -10,9 +10,8 @@ public class end3pnt : MonoBehaviour {
 		Vector3 pos;
 		if(endCtrl.Phase3State==0){
 			transform.Rotate(0,60*Time.deltaTime,0);
-			// Random.Range with int arguments excludes the upper bound, so this yields only -1 or
-			// 0 and the points drift toward negative X and Z.
-			transform.Translate(Random.Range(-1,1)*Time.deltaTime,0,Random.Range(-1,1)*Time.deltaTime);
+			// Random.Range with int arguments excludes the upper bound, so this yields -1, 0 or 1.
+			transform.Translate(Random.Range(-1,2)*Time.deltaTime,0,Random.Range(-1,2)*Time.deltaTime);
 			// Picks -5 or +5 each frame, so the last value before the state change sets the
 			// sideways direction kept afterward.
 			StrafeDirection=(Random.Range(0,2)*2-1)*5;

@@ -141,10 +141,9 @@ static public int Phase3State = 0;	//落下移動したかの判断
 					sy=Balls[i].transform.position.y;
 					sz=Balls[i].transform.position.z;
 				
-				// After the end time this lowers every ball's Y velocity each frame, while the
-				// steering below only keeps adding while the velocity is under a, so the balls
-				// keep sinking.
-				if(tim > endTi[GameMain.PlayerNumber-1])VelocityY[i]=VelocityY[i]-Time.deltaTime*2;	//クリア　浮遊
+				// After the end time this raises every ball's Y velocity each frame, so the balls
+				// float up with the character.
+				if(tim > endTi[GameMain.PlayerNumber-1])VelocityY[i]=VelocityY[i]+Time.deltaTime*2;	//クリア　浮遊
 
 				// Roughly one frame in 32 picks a new target for each ball, so how often they
 				// wander depends on frame rate.
@@ -179,28 +178,18 @@ static public int Phase3State = 0;	//落下移動したかの判断
 			case 3: {
 				Vector3 pos;
 				if(endCtrl.Phase3State==1){
-					// Quaternion.y is a component in the range -1 to 1, not an angle in degrees,
-					// so these comparisons against 180 and 360 do not act on the visible heading.
-					if(target.transform.rotation.y > 180){
-						Quaternion rot = target.transform.rotation;
-						rot.y=target.transform.rotation.y+80*Time.deltaTime;
-						target.transform.rotation = rot;
-						if(target.transform.rotation.y > 360){
-							rot = target.transform.rotation;
-							rot.y=0;
-							target.transform.rotation = rot;
-						}
+					if(target.transform.eulerAngles.y > 180){
+						Vector3 rot = target.transform.eulerAngles;
+						rot.y=target.transform.eulerAngles.y+80*Time.deltaTime;
+						if(rot.y > 360) rot.y=0;
+						target.transform.eulerAngles = rot;
 					}
-					if(target.transform.rotation.y > 0){
-						if(target.transform.rotation.y <= 180) {
-							Quaternion rot = target.transform.rotation;
-							rot.y=target.transform.rotation.y-80*Time.deltaTime;
-							target.transform.rotation = rot;
-							if(target.transform.rotation.y < 0){
-								rot = target.transform.rotation;
-								rot.y=0;
-								target.transform.rotation = rot;
-							}
+					if(target.transform.eulerAngles.y > 0){
+						if(target.transform.eulerAngles.y <= 180) {
+							Vector3 rot = target.transform.eulerAngles;
+							rot.y=target.transform.eulerAngles.y-80*Time.deltaTime;
+							if(rot.y < 0) rot.y=0;
+							target.transform.eulerAngles = rot;
 						}
 					}
 					dir=Vector3.zero;

@@ -63,21 +63,11 @@ public class titCtrl : MonoBehaviour
         {
             stickMoved = 1;
             menuIndex--;
-            // Index 1 is skipped both ways, so the cursor jumps between 0 and 2 and Album cannot
-            // be reached with the stick.
-            if (menuIndex == 1)
-            {
-                menuIndex = 0;
-            }
         }
         if (!(sn >= -0.5f) && menuIndex < 2 && stickMoved == 0)
         {
             stickMoved = 1;
             menuIndex++;
-            if (menuIndex == 1)
-            {
-                menuIndex = 2;
-            }
         }
         int expandedO0;
         expandedO0 = menuIndex;
