@@ -17,9 +17,16 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         PlayerPrefs.FilePath = prefs;
-        GameMain.isLoaded = 0;
+        NewStart();
+    }
+
+    /// <summary>The shared state as the game starts it, saved progress not yet read.</summary>
+    protected static void NewStart()
+    {
+        GameMain.isLoaded = GameMain.alev = 0;
         GameMain.PlayerLives = 3;
         GameMain.UseSecondJoystick = 1;
+        GameMain.SoundVolume = "8";
         Array.Fill(GameMain.HighScores, -1);
         Array.Clear(GameMain.LevelMedals);
         Array.Clear(GameMain.ProgressRecords);
@@ -42,6 +49,6 @@ public abstract class SceneTest : IDisposable
 
     protected static Transform Place(string name) => GameObject.Find(name).transform;
 
-    /// <summary>How many output lines contain the text.</summary>
-    protected static int Count(string output, string text) => output.Split('\n').Count(l => l.Contains(text));
+    /// <summary>The output lines of one object, or of the sounds ("sound").</summary>
+    protected static string[] Shown(string output, string name) => output.Split('\n').Where(l => l.StartsWith(name + " ")).ToArray();
 }
