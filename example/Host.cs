@@ -27,8 +27,7 @@ public static class Host
         {
             var tokens = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (tokens.Length == 0 || tokens[0].StartsWith("#")) continue;
-            var frames = 1;
-            if (int.TryParse(tokens[0], out frames)) tokens = tokens.Skip(1).ToArray();
+            if (int.TryParse(tokens[0], out var frames)) tokens = tokens.Skip(1).ToArray();
             else frames = 1;
             for (var i = 0; i < frames; i++)
             {

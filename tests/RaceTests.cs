@@ -89,7 +89,7 @@ public class RaceTests : SceneTest
     [Fact]
     public void WallsHurtAndSlowPowerRechargesAndWarpsMoveTheShip()
     {
-        var output = Run("race 1 0", Start, "60 Accel", "5 hit:nlship1:wall");
+        Run("race 1 0", Start, "60 Accel", "5 hit:nlship1:wall");
         Assert.Equal(30 - 5 * 8 / 60f, PlayerController.Power, 3);
         Assert.Equal(0.5f - 5 * 3.1f / 60, PlayerController.Speed, 3);
         Run("race 1 0", Start, "30 hit:nlship1:wall", "25 stay:nlship1:pwr");
@@ -104,7 +104,7 @@ public class RaceTests : SceneTest
     {
         Run("race 1 0", Start, "enter:nlship1:jmp", "9", "enter:nlship1:dmg", "enter:nlship1:sdmg");
         Assert.Equal((1, 30f), (CameraController.State, PlayerController.Power));
-        var output = Run("race 1 0", Start, "enter:nlship1:sdmg", "1");
+        Run("race 1 0", Start, "enter:nlship1:sdmg", "1");
         Assert.Equal(("FAILED", 2), (Text("txtMes"), CameraController.State));
         Assert.Null(GameObject.Find("nlship1"));
         Assert.True(GameObject.Find("psFireworks").particleEmitter.emit);
