@@ -99,7 +99,9 @@ public static class Host
 
     static void Album()
     {
-        var album = new GameObject("album").AddComponent<AlbumController>();
+        var albumObject = new GameObject("album");
+        albumObject.AddComponent<GameMain>();
+        var album = albumObject.AddComponent<AlbumController>();
         album.txtBack = Text("txtBack", 0.85f, 0.1f, "BACK");
         album.txCur1 = Image("txCur1", 135, 135);
         album.txCur2 = Image("txCur2", 160, 40);
@@ -166,6 +168,7 @@ public static class Host
     {
         var character = new GameObject("chr");
         character.AddComponent<CharacterController>();
+        character.AddComponent<GameMain>();
         var ending = character.AddComponent<endCtrl>();
         ending.txtMes = Text("txtMes", 0.5f, 0.5f);
         for (var i = 1; i <= 5; i++) Image("img" + i, 400, 300);

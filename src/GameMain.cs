@@ -42,7 +42,10 @@ public class GameMain : MonoBehaviour {
 		if(audio) audio.volume = volume();
 	}
 	public virtual void Update() {
-		if((CameraController.State == 1) && Input.GetButtonDown( "Pause" )) isPause = 1 - isPause;
+		if((CameraController.State == 1) && Input.GetButtonDown( "Pause" )) {
+			isPause = 1 - isPause;
+			if(isPause == 0) GetComponent<CameraController>().txtMes.text = "";
+		}
 	}
 	private static void load(string key, int[] values, int none) {
 		for(int i = 0; i < values.Length; i++) values[i] = PlayerPrefs.GetInt(key + i, none);

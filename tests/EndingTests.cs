@@ -56,8 +56,9 @@ public class EndingTests : SceneTest
     [InlineData(false, "load tit")]
     public void TheEndGoesToTheFinalOnlyOnceEachCharactersLastStageHasARecord(bool lastRecord, string expected)
     {
-        GameMain.HighScores[11] = GameMain.HighScores[23] = 5000;
-        GameMain.HighScores[35] = lastRecord ? 5000 : -1;
+        PlayerPrefs.SetInt("HighScores11", 5000);
+        PlayerPrefs.SetInt("HighScores23", 5000);
+        if (lastRecord) PlayerPrefs.SetInt("HighScores35", 5000);
         var output = Run("end3", "3180", "Accel", "Accel");
         Assert.Single(Shown(output, "load"), l => l.Contains("end3"));
         Assert.EndsWith(expected, output.Trim());

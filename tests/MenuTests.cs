@@ -78,6 +78,7 @@ public class MenuTests : SceneTest
 
     static void Unlock(params int[] slots)
     {
+        GameMain.isLoaded = 1;
         foreach (var i in slots) GameMain.ProgressRecords[i] = GameMain.AltLevels[i];
     }
 }

@@ -171,7 +171,7 @@ public class RaceTests : SceneTest
         Assert.Equal(ship.First(), ship.Last());
         Assert.Equal(("PAUSE", "0:00.50"), (Text("txtMes"), Text("txtTime")));
         Run("race 1 0", Start, "Pause", "1", "Pause", "30 Accel");
-        Assert.Equal(0, GameMain.isPause);
+        Assert.Equal((0, ""), (GameMain.isPause, Text("txtMes")));
         Assert.True(PlayerController.Speed > 0.2f);
     }
 }
