@@ -5,7 +5,8 @@ using System.Linq;
 /// <summary>
 /// The game's shared state: three characters with LevelCount stages each, their records, medals and
 /// album pictures saved through PlayerPrefs, the sound volume, the sounds, the stick and the placing
-/// of images. It sits on the title object and on the race camera.
+/// of images. It sits on the title object and on the race camera (and, in the example, on the album
+/// and ending objects, so a run started there reads the saved progress).
 /// </summary>
 public class GameMain : MonoBehaviour {
 	[NonSerialized]
