@@ -216,8 +216,8 @@ public class CameraController : MonoBehaviour {
 			Quaternion  flatRotation = (transform.rotation);
 			{
 				int flatZ = 0;
-				// Clears the roll component so the camera stays level.
-				flatRotation.z = (flatZ);
+				// Clears the roll so the camera stays level.
+				flatRotation = Quaternion.Euler(flatRotation.eulerAngles.x, flatRotation.eulerAngles.y, flatZ);
 			}
 			transform.rotation = flatRotation;
 		}

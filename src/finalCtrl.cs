@@ -86,12 +86,14 @@ public class finalCtrl : MonoBehaviour
         var tiK = Time.timeSinceLevelLoad;
         var timeSteps = 5f;
         var i = 0;
+        for (i = 0; i < 3; i = i + 1) {
+            if (Input.GetKeyDown("m")) {
+                SetAlpha(LayerTextures[i + 1], 0);
+            }
+        }
         if (Time.timeSinceLevelLoad - LastFrameTime >= 0.07f) {
             LastFrameTime = Time.timeSinceLevelLoad;
             for (i = 0; i < 3; i = i + 1) {
-                if (Input.GetKeyDown("m")) {
-                    SetAlpha(LayerTextures[i + 1], 0);
-                }
                 if(AnimActive[i] == 0 && UnityEngine.Random.Range(0, 20) == 0) {
                     AnimActive[i] = 1;
                     AnimStep[i] = 0;

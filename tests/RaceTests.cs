@@ -27,6 +27,12 @@ public class RaceTests : SceneTest
         Assert.True(Place("cam").position.z < ship.z && Place("cam").position.y > 1);
         Assert.Equal(210, Place("wrp").eulerAngles.y, 1);
         Assert.Contains("sound se20 at 0.64", output);
+        // A ship pitched and turned, as on a slope in a bend: the camera takes both, with no roll.
+        Place("nlship2").eulerAngles = new Vector3(10, 90, 0);
+        Engine.Frame([], true);
+        Assert.Equal(0.866f, Place("cam").forward.x, 3);
+        Assert.Equal(-0.5f, Place("cam").forward.y, 3);
+        Assert.Equal(0f, Place("cam").up.z, 3);
     }
 
     // Job 5.

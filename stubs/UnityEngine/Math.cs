@@ -46,7 +46,7 @@ namespace UnityEngine
         }
 
         // Unity's order: z degrees about z, then x about x, then y about y.
-        internal static Quaternion Euler(float x, float y, float z) => Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
+        public static Quaternion Euler(float x, float y, float z) => Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
 
         static Quaternion Axis(float ax, float ay, float az, float degrees)
         {
@@ -55,7 +55,7 @@ namespace UnityEngine
             return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
         }
 
-        internal Vector3 eulerAngles
+        public Vector3 eulerAngles
         {
             get
             {
