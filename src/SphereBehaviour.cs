@@ -12,7 +12,7 @@ public class SphereBehaviour : MonoBehaviour
     public virtual void Start()
     {
         // An initial push along +x toward the box.
-        GetComponent<Rigidbody>().AddForce((float)100, (float)0, (float)0);
+        GetComponent<Rigidbody>().AddForce(100, 0, 0);
         // Exposes the last sphere that started; with several spheres only one is kept.
         target = transform;
     }
@@ -26,7 +26,7 @@ public class SphereBehaviour : MonoBehaviour
     /// </summary>
     public virtual void ApplyDamage(int a)
     {
-        GetComponent<Rigidbody>().AddForce((float)-200, (float)500, (float)0);
+        GetComponent<Rigidbody>().AddForce(-200, 500, 0);
         dbg = 80;
     }
 }

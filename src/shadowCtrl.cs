@@ -17,26 +17,16 @@ public class shadowCtrl : MonoBehaviour
     /// </summary>
     public virtual void LateUpdate()
     {
-        var v = PlayerController.target.position.x;
-        Vector3 t8 = transform.position;
-        float expandedO6;
-        float expandedO7;
-        float expandedO8;
-        t8.x = expandedO6 = v;
-        Vector3 expandedNP0;
-        transform.position = expandedNP0 = t8;
-        var v3 = PlayerController.target.position.z;
-        Vector3 t9 = transform.position;
-        t9.z = expandedO7 = v3;
-        Vector3 expandedNP4;
-        transform.position = expandedNP4 = t9;
-        var v4 = -0.9f;
-        Vector3 t10 = transform.position;
-        t10.y = expandedO8 = v4;
-        Vector3 expandedNP5;
-        transform.position = expandedNP5 = t10;
-        Quaternion expandedNP6;
+        Vector3 pos = transform.position;
+        pos.x = PlayerController.target.position.x;
+        transform.position = pos;
+        pos = transform.position;
+        pos.z = PlayerController.target.position.z;
+        transform.position = pos;
+        pos = transform.position;
+        pos.y = -0.9f;
+        transform.position = pos;
         // Copies the full rotation, so the shadow also tilts when the target does.
-        transform.rotation = expandedNP6 = PlayerController.target.rotation;
+        transform.rotation = PlayerController.target.rotation;
     }
 }

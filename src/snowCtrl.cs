@@ -30,18 +30,16 @@ public class snowCtrl : MonoBehaviour
     /// </summary>
     public virtual void LateUpdate()
     {
-        Vector3 expandedNP0;
-        transform.position = expandedNP0 = PlayerController.target.position;
-        Quaternion expandedNP1;
-        transform.rotation = expandedNP1 = PlayerController.target.rotation;
+        transform.position = PlayerController.target.position;
+        transform.rotation = PlayerController.target.rotation;
         if (snowVariant == 1)
         {
             // Two units up and thirty ahead along the target's facing.
-            transform.Translate((float)0, (float)2, (float)30);
+            transform.Translate(0, 2, 30);
         }
         if (snowVariant == 2)
         {
-            transform.Translate((float)0, (float)5, (float)60);
+            transform.Translate(0, 5, 60);
         }
     }
 }

@@ -18,7 +18,7 @@ public class wrpCtrl : MonoBehaviour
         if (Time.timeSinceLevelLoad - lastRotateTime > 0.3f)
         {
             lastRotateTime = Time.timeSinceLevelLoad;
-            transform.Rotate((float)0, (float)30, (float)0);
+            transform.Rotate(0, 30, 0);
         }
     }
 }
