@@ -41,17 +41,16 @@ public class titCtrl : MonoBehaviour
         {
             // Only checked on the first update after loading; isLoaded then moves to 2 so it never
             // runs again.
-            if (!(Mathf.Abs(Input.GetAxisRaw("Vertical2")) <= 0.8f) && !(Mathf.Abs(Input.GetAxisRaw("Horizontal2")) <= 0.8f))
+            if (Mathf.Abs(Input.GetAxisRaw("Vertical2")) > 0.8f && Mathf.Abs(Input.GetAxisRaw("Horizontal2")) > 0.8f)
             {
                 GameMain.UseSecondJoystick = 0;
             }
             GameMain.isLoaded = 2;
         }
-        float sn;
-        sn = GameMain.axisY();
+        float sn = GameMain.axisY();
         // Dead zone: the stick must come back inside 0.5 before it can move the cursor again,
         // giving one step per push.
-        if (!(Mathf.Abs(sn) >= 0.5f))
+        if (Mathf.Abs(sn) < 0.5f)
         {
             stickMoved = 0;
         }
@@ -59,31 +58,29 @@ public class titCtrl : MonoBehaviour
         {
             accelLocked = 0;
         }
-        if (!(sn <= 0.5f) && menuIndex > 0 && stickMoved == 0)
+        if (sn > 0.5f && menuIndex > 0 && stickMoved == 0)
         {
             stickMoved = 1;
             menuIndex--;
         }
-        if (!(sn >= -0.5f) && menuIndex < 2 && stickMoved == 0)
+        if (sn < -0.5f && menuIndex < 2 && stickMoved == 0)
         {
             stickMoved = 1;
             menuIndex++;
         }
-        int expandedO0;
-        expandedO0 = menuIndex;
-        if (expandedO0 == 0)
+        if (menuIndex == 0)
         {
             cur.transform.position = txtStart.transform.position;
         }
         else
         {
-            if (expandedO0 == 1)
+            if (menuIndex == 1)
             {
                 cur.transform.position = txtAlbum.transform.position;
             }
             else
             {
-                if (expandedO0 == 2)
+                if (menuIndex == 2)
                 {
                     cur.transform.position = txtQuit.transform.position;
                 }
@@ -94,22 +91,20 @@ public class titCtrl : MonoBehaviour
         if (Input.GetButtonDown("Accel") && accelLocked == 0)
         {
             ok();
-            int expandedO1;
-            expandedO1 = menuIndex;
-            if (expandedO1 == 0)
+            if (menuIndex == 0)
             {
                 Application.LoadLevel("selp");
             }
             else
             {
-                if (expandedO1 == 1)
+                if (menuIndex == 1)
                 {
                     GameMain.alev = 0;
                     Application.LoadLevel("alb");
                 }
                 else
                 {
-                    if (expandedO1 == 2)
+                    if (menuIndex == 2)
                     {
                         // Needs a GameMain on this same object; the config is saved before
                         // quitting.
