@@ -6,7 +6,7 @@ public class AlbumController : MonoBehaviour {
 	/// <summary>
 	/// Thirteen slots: twelve picture slots plus a final slot that holds the back entry.
 	/// </summary>
-	public  int SlotCount = -1+14;
+	public int SlotCount = 13;
 	public GUITexture[]	SlotTextures;
 	public  int[]	aflg;
 	public  int StickLocked, AccelLocked, Cursor;
@@ -36,22 +36,16 @@ public class AlbumController : MonoBehaviour {
 			}
 			GameMain.imgScaled(SlotTextures[i],135,135);
 			{
-				Vector3  slotPosX = (SlotTextures[i]).transform.position;
-				{
-					// Four columns per row; slot 5 gives i%4 = 1, so x = 0.155 + 0.23 = 0.385.
-					float  slotX = (0.155f+((i%4)*0.23f));
-					slotPosX.x = (slotX);
-				}
-				(SlotTextures[i]).transform.position = slotPosX;
+				Vector3 slotPosX = SlotTextures[i].transform.position;
+				// Four columns per row; slot 5 gives i%4 = 1, so x = 0.155 + 0.23 = 0.385.
+				slotPosX.x = 0.155f+(i%4)*0.23f;
+				SlotTextures[i].transform.position = slotPosX;
 			}
 			{
-				Vector3  slotPosY = (SlotTextures[i]).transform.position;
-				{
-					// Rows step down by 0.26; slot 5 gives i/4 = 1, so y = 0.76 - 0.26 = 0.50.
-					float  slotY = (0.76f-((i/4)*0.26f));
-					slotPosY.y = (slotY);
-				}
-				(SlotTextures[i]).transform.position = slotPosY;
+				Vector3 slotPosY = SlotTextures[i].transform.position;
+				// Rows step down by 0.26; slot 5 gives i/4 = 1, so y = 0.76 - 0.26 = 0.50.
+				slotPosY.y = 0.76f-(i/4)*0.26f;
+				SlotTextures[i].transform.position = slotPosY;
 			}
 		}
 		GameMain.imgScaled(txCur1,135,135);
@@ -113,68 +107,44 @@ public class AlbumController : MonoBehaviour {
 		if(Cursor == -1+SlotCount) {
 			{
 				Color cur1Color = txCur1.color;
-				{
-					int hiddenAlpha = 0;
-					cur1Color.a = (hiddenAlpha);
-				}
+				cur1Color.a = 0;
 				txCur1.color = cur1Color;
 			}
 			{
 				Color cur2Color = txCur2.color;
-				{
-					float shownAlpha = 0.5f;
-					cur2Color.a = (shownAlpha);
-				}
+				cur2Color.a = 0.5f;
 				txCur2.color = cur2Color;
 			}
 			{
-				Vector3  cur2PosX = (txCur2).transform.position;
-				{
-					float backX = txtBack.transform.position.x;
-					cur2PosX.x = (backX);
-				}
+				Vector3 cur2PosX = txCur2.transform.position;
+				cur2PosX.x = txtBack.transform.position.x;
 				txCur2.transform.position = cur2PosX;
 			}
 			{
-				Vector3  cur2PosY = (txCur2).transform.position;
-				{
-					float backY = txtBack.transform.position.y;
-					cur2PosY.y = (backY);
-				}
+				Vector3 cur2PosY = txCur2.transform.position;
+				cur2PosY.y = txtBack.transform.position.y;
 				txCur2.transform.position = cur2PosY;
 			}
 		}
 		else {
 			{
 				Color cur1Color = txCur1.color;
-				{
-					float shownAlpha = 0.5f;
-					cur1Color.a = (shownAlpha);
-				}
+				cur1Color.a = 0.5f;
 				txCur1.color = cur1Color;
 			}
 			{
 				Color cur2Color = txCur2.color;
-				{
-					int hiddenAlpha = 0;
-					cur2Color.a = (hiddenAlpha);
-				}
+				cur2Color.a = 0;
 				txCur2.color = cur2Color;
 			}
 			{
-				Vector3  cur1PosX = (txCur1).transform.position;
-				{
-					float slotX = SlotTextures[Cursor].transform.position.x;
-					cur1PosX.x = (slotX);
-				}
+				Vector3 cur1PosX = txCur1.transform.position;
+				cur1PosX.x = SlotTextures[Cursor].transform.position.x;
 				txCur1.transform.position = cur1PosX;
 			}
 			{
-				Vector3  cur1PosY = (txCur1).transform.position;
-				{
-					float slotY = SlotTextures[Cursor].transform.position.y;
-					cur1PosY.y = (slotY);
-				}
+				Vector3 cur1PosY = txCur1.transform.position;
+				cur1PosY.y = SlotTextures[Cursor].transform.position.y;
 				txCur1.transform.position = cur1PosY;
 			}
 		}
@@ -189,7 +159,7 @@ public class AlbumController : MonoBehaviour {
 					GameMain.IsAllUnlocked = 1;
 					GameMain.alev = Cursor;
 				}
-				Application.LoadLevel((("ev"+((1+(Cursor/4)))+((1+(Cursor%4))))));
+				Application.LoadLevel("ev"+(1+Cursor/4)+(1+Cursor%4));
 			}
 		}
 		else if(Input.GetButtonDown( "Brake" ) && (AccelLocked == 0)) {
