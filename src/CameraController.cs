@@ -49,12 +49,9 @@ public class CameraController : MonoBehaviour {
 		setTexPos(txPw, 0.8f, 0.9f);
 		setTexPos(txPw2, 0.8f, 0.9f);
 		{
-			Vector3  gaugePos = (txPw2).transform.position;
-			{
-				// Puts the second gauge texture at a different depth from the first.
-				int depth = -1;
-				gaugePos.z = (depth);
-			}
+			Vector3 gaugePos = txPw2.transform.position;
+			// Puts the second gauge texture at a different depth from the first.
+			gaugePos.z = -1;
 			txPw2.transform.position = gaugePos;
 		}
 		setTexPos(txtGpw, 0.95f, 0.961f);
@@ -69,7 +66,7 @@ public class CameraController : MonoBehaviour {
 		limitTime = GameMain.limitTimes[GameMain.CurrentLevel];
 		i = (int)(limitTime);
 		// The limit is in whole seconds, while int2time takes hundredths, so 90 s becomes 9000.
-		txtLimit.text = (string)(((GameMain)Game).int2time( i*100 ));
+		txtLimit.text = ((GameMain)Game).int2time( i*100 );
 		txtGpw.text = "" + GameMain.PlayerLives;
 		Cleared = 0;
 		DeathState = 0;
@@ -78,7 +75,7 @@ public class CameraController : MonoBehaviour {
 		txtMes.text = ("STAGE "+(1+GameMain.CurrentLevel));
 		// Shows the stage name for 1.5 s before racing starts; the player ignores input while
 		// State is 0.
-		yield return new WaitForSeconds((float)(1.5f));
+		yield return new WaitForSeconds(1.5f);
 		State = 1;
 		txtMes.text = "";
 		TimedOut = 0;
@@ -92,11 +89,11 @@ public class CameraController : MonoBehaviour {
 		else {
 			i = (int)(PlayerController.Speed*100);
 			if(i < 0) i = 0;
-			txtSpeed.text = (string)(((GameMain)Game).spcStr( i, 3 ));
+			txtSpeed.text = ((GameMain)Game).spcStr( i, 3 );
 			if(State == 1) {
 				ElapsedTime += Time.deltaTime;
 				i = (int)(ElapsedTime*100);
-				txtTime.text = (string)(((GameMain)Game).int2time( i ));
+				txtTime.text = ((GameMain)Game).int2time( i );
 				// Clamps the shown time to the limit. initFail sets DeathState to 1, so the next
 				// frame shows the failure message.
 				if(ElapsedTime >= limitTime) {
@@ -189,7 +186,7 @@ public class CameraController : MonoBehaviour {
 			txtGpw.text = "" + GameMain.PlayerLives;
 			DeathState = 2;
 			((GameMain)Game).stopMus();
-			yield return new WaitForSeconds((float)(2));
+			yield return new WaitForSeconds(2);
 			txtMes.text = "GAME OVER";
 		}
 		else {
@@ -213,12 +210,9 @@ public class CameraController : MonoBehaviour {
 		transform.position = PlayerController.target.position;
 		transform.rotation = PlayerController.target.rotation;
 		{
-			Quaternion  flatRotation = (transform.rotation);
-			{
-				int flatZ = 0;
-				// Clears the roll so the camera stays level.
-				flatRotation = Quaternion.Euler(flatRotation.eulerAngles.x, flatRotation.eulerAngles.y, flatZ);
-			}
+			Quaternion flatRotation = transform.rotation;
+			// Clears the roll so the camera stays level.
+			flatRotation = Quaternion.Euler(flatRotation.eulerAngles.x, flatRotation.eulerAngles.y, 0);
 			transform.rotation = flatRotation;
 		}
 		transform.Rotate(20f, camrr, 0f);

@@ -62,14 +62,8 @@ public class PlayerController : MonoBehaviour {
 		else if(Input.GetButton( "Accel" )) uv = 80;
 		if(Mathf.Abs( GameMain.axisX() ) > 0.5f) {
 			{
-				Vector3  angles = (transform.eulerAngles);
-				{
-					float yaw = transform.eulerAngles.y;
-					{
-						float newYaw = yaw+GameMain.axisX2()*Time.deltaTime*uv;
-						angles.y = (newYaw);
-					}
-				}
+				Vector3 angles = transform.eulerAngles;
+				angles.y = transform.eulerAngles.y+GameMain.axisX2()*Time.deltaTime*uv;
 				transform.eulerAngles = angles;
 			}
 		}
@@ -121,11 +115,8 @@ public class PlayerController : MonoBehaviour {
 		if(target.position.y < 0.2f) {
 			VerticalVelocity = 0;
 			{
-				Vector3  groundPos = (target.position);
-				{
-					int groundY = 0;
-					groundPos.y = (groundY);
-				}
+				Vector3 groundPos = target.position;
+				groundPos.y = 0;
 				target.position = groundPos;
 			}
 		}
@@ -198,9 +189,8 @@ public class PlayerController : MonoBehaviour {
 		}
 		else if(hitTag == "warp") {
 			sndShot(6);
-			GameObject dest = null;
 			// A warp goes to the object with the same name plus "o"; without one, nothing happens.
-			dest = GameObject.Find((hit.collider.gameObject.name + "o"));
+			GameObject dest = GameObject.Find(hit.collider.gameObject.name + "o");
 			if(dest) target.position = dest.transform.position;
 		}
 	}
