@@ -7,7 +7,7 @@ public class EndingTests : SceneTest
     static float[] Heights(string output, string name) =>
         Shown(output, name).Select(l => float.Parse(l.Split(", ")[1], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
-    // Job 11: ending 2 after its end time at 58 s.
+    // Ending 2 after its end time at 58 s.
     [Fact]
     public void EndingTwoRisesWithItsFloatingBallsAndShowsTheEnd()
     {
@@ -74,7 +74,6 @@ public class EndingTests : SceneTest
         Assert.Equal((0, 0f), (GameObject.Find("chr").GetComponent<endCtrl>().ImageTarget, Image("img2").color.a));
     }
 
-    // Job 12.
     [Fact]
     public void FinalBlinksFadesPanelsOnTheTimelineAndLeavesAfterSixtySeconds()
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 public class MenuTests : SceneTest
 {
-    // Job 1: each first frame lets the stick and Accel go, as the menu waits for that.
+    // Each first frame lets the stick and Accel go, as the menu waits for that.
     [Theory]
     [InlineData("load selp", "1", "Accel")]
     [InlineData("load alb", "1", "Vertical=-1", "1", "Accel")]
@@ -37,7 +37,7 @@ public class MenuTests : SceneTest
         Assert.EndsWith("load alb", Run("tit", "Vertical2=0.6", "1", "Vertical2=-1", "1", "Accel").Trim());
     }
 
-    // Job 2: slots 1 and 6 unlocked, the rest greyed.
+    // Slots 1 and 6 unlocked, the rest greyed.
     [Fact]
     public void AlbumShowsUnlockedPicturesGreysLockedOnesAndOpensTheStory()
     {

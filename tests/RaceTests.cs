@@ -10,7 +10,6 @@ public class RaceTests : SceneTest
 
     static PlayerController Ship => GameObject.Find("nlship1").GetComponent<PlayerController>();
 
-    // Job 4.
     [Fact]
     public void RaceShowsTheStageThenTheHudKeepingOnlyTheChosenShipAndFollowingIt()
     {
@@ -35,7 +34,6 @@ public class RaceTests : SceneTest
         Assert.Equal(0f, Place("cam").up.z, 3);
     }
 
-    // Job 5.
     [Fact]
     public void DrivingSteersAcceleratesBrakesCoastsAndReverses()
     {
@@ -73,7 +71,6 @@ public class RaceTests : SceneTest
         Assert.Equal(0, Place("nlship1").position.y);
     }
 
-    // Job 6.
     [Fact]
     public void ThreeLapsOfGatesInOrderClearTheRace()
     {
@@ -91,7 +88,6 @@ public class RaceTests : SceneTest
         Assert.Equal((2, 1), (PlayerController.nextLp, PlayerController.Lap));
     }
 
-    // Job 7.
     [Fact]
     public void WallsHurtAndSlowPowerRechargesAndWarpsMoveTheShip()
     {
@@ -116,7 +112,6 @@ public class RaceTests : SceneTest
         Assert.True(GameObject.Find("psFireworks").particleEmitter.emit);
     }
 
-    // Job 8.
     [Fact]
     public void FailingLosesALifeAndAccelRetries()
     {
@@ -145,7 +140,6 @@ public class RaceTests : SceneTest
         Assert.EndsWith("load tit", output.Trim());
     }
 
-    // Job 9.
     [Fact]
     public void ClearingTheThirdStageGivesMedalPictureRecordAndSavesThenAccelOpensTheStory()
     {
@@ -168,7 +162,6 @@ public class RaceTests : SceneTest
         Assert.Equal(GameMain.AltLevels[3], GameMain.ProgressRecords[3]);
     }
 
-    // Job 10.
     [Fact]
     public void PauseShowsPauseAndHoldsTheRace()
     {

@@ -3,7 +3,6 @@ using Xunit;
 
 public class SmallSceneTests : SceneTest
 {
-    // Job 13.
     [Fact]
     public void TheSphereIsPushedAndKnockedBackWhenItHitsTheBox()
     {
@@ -14,7 +13,6 @@ public class SmallSceneTests : SceneTest
         Assert.True(Place("sphere").position.x < -0.4f && Place("sphere").position.y > 3);
     }
 
-    // Job 14.
     [Fact]
     public void AClickOnTheButtonPrintsItsMessage()
     {
@@ -22,7 +20,6 @@ public class SmallSceneTests : SceneTest
         Assert.DoesNotContain("You clicked", Run("gui", "click:50,60", "click:120,30"));
     }
 
-    // Job 15.
     [Fact]
     public void RecordsMedalsPicturesAndVolumeSurviveARestart()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class StoryTests : SceneTest
 {
-    // Job 3: story scene 1 (cam01).
+    // Story scene 1 (cam01).
     [Fact]
     public void StoryPlacesLayersBlinksFadesOverlaysAndAFreshAccelSkipsToTheTitle()
     {
