@@ -258,9 +258,9 @@ static public int Phase3State = 0;	//落下移動したかの判断
 			txtMes.text = "THE END";
 			//ボタンをおしたら　タイトルへ
 			if(Input.GetButtonDown("Accel")){         //ボタンを押したら
-				// HighScores is laid out in blocks of LevelCount per stage; this checks the last
-				// entry of stages 1, 2 and 3. With LevelCount 4 the indices are 3, 7 and 11. Any
-				// of them still -1 sends the player back to the title.
+				// HighScores is laid out in blocks of LevelCount per character; this checks the last
+				// entry of characters 1, 2 and 3. With LevelCount 12 the indices are 11, 23 and 35.
+				// Any of them still -1 sends the player back to the title.
 				if(GameMain.HighScores[GameMain.LevelCount-1]!=-1 && GameMain.HighScores[GameMain.LevelCount*1+GameMain.LevelCount-1]!=-1 && GameMain.HighScores[GameMain.LevelCount*2+GameMain.LevelCount-1]!=-1)Application.LoadLevel("final");else Application.LoadLevel("tit");
 			}
 		}
