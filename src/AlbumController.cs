@@ -10,8 +10,6 @@ public class AlbumController : MonoBehaviour {
 	public GUITexture[]	SlotTextures;
 	public  int[]	aflg;
 	public  int StickLocked, AccelLocked, Cursor;
-	public AlbumController() {
-	}
 	public virtual void Start() {
 		int i = 0;
 		string txName = null;

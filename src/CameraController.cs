@@ -18,8 +18,6 @@ public class CameraController : MonoBehaviour {
 	private bool waitedFlag;
 	public float	DeathTime;
 	public int	TimedOut;
-	public CameraController() {
-	}
 	public virtual void setTexPos (GUIText item, float x, float y) {
 		{
 			Vector3  posX = (item).transform.position;

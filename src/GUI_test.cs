@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class GUI_test : MonoBehaviour {
 	public Texture2D itemImage;
-	public GUI_test() {
-	}
 	public virtual void Start() {
 	}
 	public virtual void Update() {

@@ -29,8 +29,6 @@ public class GameMain : MonoBehaviour {
 	public static int[]	AltLevels = {1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12};
 	public AudioClip[]	Sounds;
 	private float[] soundEnds = new float[22];
-	public GameMain() {
-	}
 	public virtual void Start() {
 		if(isLoaded == 0) {
 			load("HighScores", HighScores, -1);

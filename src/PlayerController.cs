@@ -27,8 +27,6 @@ public class PlayerController : MonoBehaviour {
 	public float	Acceleration;
 	public CharacterController	MoveController;
 	public float Recoil;
-	public PlayerController() {
-	}
 	public virtual void Start() {
 		// One ship object is placed per character; every ship not matching the chosen character
 		// removes itself.

@@ -56,8 +56,8 @@ public class finalCtrl : MonoBehaviour
             SetAlpha(txImg[i], 0);
             i++;
         }
-        for (i = 0; i < 3; i = i + 1) {
-            for (j = 0; j < 4; j = j + 1) {
+        for (i = 0; i < 3; i++) {
+            for (j = 0; j < 4; j++) {
                 // The names join the character number and frame number, for example "anm2" + 3
                 // gives "anm23". This stays unambiguous only while frames are 0..3.
                 AnimFrames[i * 4 + j] = GameObject.Find("anm" + (i + 1) + j).guiTexture;
@@ -86,14 +86,14 @@ public class finalCtrl : MonoBehaviour
         var tiK = Time.timeSinceLevelLoad;
         var timeSteps = 5f;
         var i = 0;
-        for (i = 0; i < 3; i = i + 1) {
+        for (i = 0; i < 3; i++) {
             if (Input.GetKeyDown("m")) {
                 SetAlpha(LayerTextures[i + 1], 0);
             }
         }
         if (Time.timeSinceLevelLoad - LastFrameTime >= 0.07f) {
             LastFrameTime = Time.timeSinceLevelLoad;
-            for (i = 0; i < 3; i = i + 1) {
+            for (i = 0; i < 3; i++) {
                 if(AnimActive[i] == 0 && UnityEngine.Random.Range(0, 20) == 0) {
                     AnimActive[i] = 1;
                     AnimStep[i] = 0;
