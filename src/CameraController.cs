@@ -208,9 +208,9 @@ public class CameraController : MonoBehaviour {
 		transform.position = PlayerController.target.position;
 		transform.rotation = PlayerController.target.rotation;
 		{
-			Quaternion flatRotation = transform.rotation;
+			Vector3 angles = transform.rotation.eulerAngles;
 			// Clears the roll so the camera stays level.
-			flatRotation = Quaternion.Euler(flatRotation.eulerAngles.x, flatRotation.eulerAngles.y, 0);
+			Quaternion flatRotation = Quaternion.Euler(angles.x, angles.y, 0);
 			transform.rotation = flatRotation;
 		}
 		transform.Rotate(20f, camrr, 0f);

@@ -61,7 +61,7 @@ public class PlayerController : MonoBehaviour {
 		if(Mathf.Abs( GameMain.axisX() ) > 0.5f) {
 			{
 				Vector3 angles = transform.eulerAngles;
-				angles.y = transform.eulerAngles.y+GameMain.axisX2()*Time.deltaTime*uv;
+				angles.y += GameMain.axisX2()*Time.deltaTime*uv;
 				transform.eulerAngles = angles;
 			}
 		}

@@ -180,14 +180,14 @@ static public int Phase3State = 0;	//落下移動したかの判断
 				if(endCtrl.Phase3State==1){
 					if(target.transform.eulerAngles.y > 180){
 						Vector3 rot = target.transform.eulerAngles;
-						rot.y=target.transform.eulerAngles.y+80*Time.deltaTime;
+						rot.y+=80*Time.deltaTime;
 						if(rot.y > 360) rot.y=0;
 						target.transform.eulerAngles = rot;
 					}
 					if(target.transform.eulerAngles.y > 0){
 						if(target.transform.eulerAngles.y <= 180) {
 							Vector3 rot = target.transform.eulerAngles;
-							rot.y=target.transform.eulerAngles.y-80*Time.deltaTime;
+							rot.y-=80*Time.deltaTime;
 							if(rot.y < 0) rot.y=0;
 							target.transform.eulerAngles = rot;
 						}
